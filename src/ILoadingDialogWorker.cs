@@ -1,0 +1,19 @@
+using System.Threading.Tasks;
+using LANLAVIO.MobileDialog.Internal;
+
+namespace LANLAVIO.MobileDialog
+{
+    /// <summary>
+    /// The LoadingOptions instance passed in identifies which dialog an update or dismiss refers
+    /// to.
+    /// </summary>
+    internal interface ILoadingDialogWorker
+    {
+        // method
+        Task ShowAsync(LoadingOptions options);
+
+        Task UpdateAsync(LoadingOptions options);
+
+        Task DismissAsync(LoadingOptions options);
+    }
+}

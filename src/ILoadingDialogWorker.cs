@@ -9,8 +9,8 @@ namespace LANLAVIO.MobileDialog
     /// </summary>
     internal interface ILoadingDialogWorker
     {
-        // method
-        Task ShowAsync(LoadingOptions options);
+        // method: true when a dialog is up once it completes
+        Task<bool> ShowAsync(LoadingOptions options);
 
         Task UpdateAsync(LoadingOptions options);
 

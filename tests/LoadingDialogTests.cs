@@ -131,13 +131,14 @@ public class LoadingDialogTests
 	}
 
 	[Fact]
-	public async Task ShowWithNoActivityShowsNothing()
+	public async Task ShowWithNoActivityIsNotVisibleAndALaterShowOpensTheDialog()
 	{
 		await _loading.ShowAsync("Title", "Message");
+		Assert.False(_loading.IsVisible);
 		var activity = CreatedActivity();
 		await _loading.ShowAsync("Title", "Message");
 
-		Assert.Null(activity.Dialog);
+		Assert.True(activity.Dialog.IsShowing);
 	}
 
 	[Fact]

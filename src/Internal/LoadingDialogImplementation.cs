@@ -42,11 +42,12 @@ namespace LANLAVIO.MobileDialog.Internal
             }
                 
             var options = new LoadingOptions(title, message, cancelText, cancelAction);
-            await _loading.ShowAsync(options);
 
-            // _options is assigned only after the worker finishes, so IsVisible stays false while
-            // the dialog is opening.
-            _options = options;
+            // _options is assigned only after the worker has shown the dialog, so IsVisible stays
+            // false while the dialog is opening, or when there was no activity to show it on.
+            if (await _loading.ShowAsync(options)) {
+                _options = options;
+            }
         }
 
         public async Task UpdateTextAsync(string message, string title = null)

@@ -25,36 +25,40 @@ namespace LANLAVIO.MobileDialog.Internal
 
 		#region ILoadingDialogWorker
 
-		public async Task ShowAsync(LoadingOptions options)
+		public async Task<bool> ShowAsync(LoadingOptions options)
 		{
 
 			// Only one dialog at a time. A second show while one is up does nothing.
 			if (IsPresented(options, nameof(ShowAsync))) {
-				return;
+				return true;
 			}
 
-			// With no tracked activity, nothing is shown and the task completes at once.
+			// With no tracked activity, nothing is shown and the task completes at once with false.
 			if (!HasHost(out var host)) {
-				return;
+				return false;
 			}
 
 			// The task completes only after the UI thread has built and shown the alert, so
-			// callers can rely on it existing.
+			// callers can rely on it existing. If that throws, the task fails with the exception.
 			var presentedTaskCompletion = new TaskCompletionSource<bool>();
 
 			host.RunOnUiThread(() => {
-				var (alert, messageView) = CreateAlert(options);
+				try {
+					var (alert, messageView) = CreateAlert(options);
 
-				_presented = new PresentedDialog {
-					Options = options,
-					MessageView = messageView,
-					Alert = alert.Show()
-				};
+					_presented = new PresentedDialog {
+						Options = options,
+						MessageView = messageView,
+						Alert = alert.Show()
+					};
 
-				presentedTaskCompletion.TrySetResult(true);
+					presentedTaskCompletion.TrySetResult(true);
+				} catch (Exception e) {
+					presentedTaskCompletion.TrySetException(e);
+				}
 			});
 
-			await presentedTaskCompletion.Task;
+			return await presentedTaskCompletion.Task;
 		}
 
 		public async Task UpdateAsync(LoadingOptions options)

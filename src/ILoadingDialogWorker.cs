@@ -9,7 +9,7 @@ namespace LANLAVIO.MobileDialog
     /// </summary>
     internal interface ILoadingDialogWorker
     {
-        // method: true when a dialog is up once it completes
+        // True when a dialog is up once it completes.
         Task<bool> ShowAsync(LoadingOptions options);
 
         Task UpdateAsync(LoadingOptions options);

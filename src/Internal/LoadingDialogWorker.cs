@@ -103,7 +103,7 @@ namespace LANLAVIO.MobileDialog.Internal
 				_presented?.Alert?.Dismiss();
 				_presented?.Alert?.Dispose();
 				_presented = null;
-				dismissTaskCompletion?.TrySetResult(true);
+				dismissTaskCompletion.TrySetResult(true);
 			});
 
 			await dismissTaskCompletion.Task;
@@ -141,7 +141,7 @@ namespace LANLAVIO.MobileDialog.Internal
 
 			progressLayout.SetPadding(30, 30, 30, 30);
 
-			var progressCt = new ProgressBar(Context) {
+			var progressBar = new ProgressBar(Context) {
 				Indeterminate = false
 			};
 
@@ -152,7 +152,7 @@ namespace LANLAVIO.MobileDialog.Internal
 
 			messageView.SetPadding(30, 10, 30, 10);
 
-			progressLayout.AddView(progressCt);
+			progressLayout.AddView(progressBar);
 			progressLayout.AddView(messageView);
 
 			dialogLayout.AddView(progressLayout);

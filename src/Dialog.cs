@@ -37,7 +37,7 @@ namespace LANLAVIO.MobileDialog
 		/// <returns><c>true</c> if is supported; otherwise, <c>false</c>.</returns>
 		public static bool IsSupported
 		{
-			get { return implementation.Value == null ? false : true; }
+			get { return implementation.Value != null; }
 		}
 
 		/// <summary>
@@ -59,7 +59,7 @@ namespace LANLAVIO.MobileDialog
 		static IMobileDialog CreateMobileDialog()
 		{
 			// Without Init, the worker falls back to the global Application context.
-			var loading = androidWorker ?? (new LoadingDialogWorker());
+			var loading = androidWorker ?? new LoadingDialogWorker();
 			return new MobileDialogImplementation(loading);
 		}
 

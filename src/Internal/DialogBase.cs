@@ -17,7 +17,7 @@ namespace LANLAVIO.MobileDialog.Internal
 			// exist.
 			application = application ?? Application.Context as Application;
 			if (application == null) {
-				throw new InvalidOperationException($"Application Context cannot be null");
+				throw new InvalidOperationException("Application Context cannot be null");
 			}
 
 			// must retain reference to the callbacks object
